@@ -16,10 +16,12 @@ using Microsoft.Xna.Framework;
         /// The value set per item in Outfit: 0 for the basic items, up to 900.
         /// </summary>
         public int level;
+        public string name;
 
         public Accessory(ContentManager Content, string str, int newLevel)
         {
             texture = Content.Load<Texture2D>("Accessories\\" + str);
             level = newLevel;
+            name = str;
         }
     }

@@ -8,7 +8,10 @@ using Microsoft.Xna.Framework.Media;
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
 using StorageLibraryUI;
+using Bibz;
 
+namespace StorageLibraryUI
+{
     /// <summary>
     /// One entry of a comboBox. position picks the sprite: 0, 1 and 2 have their own pieces, and
     /// any other value uses the end piece.
@@ -66,3 +69,4 @@ using StorageLibraryUI;
             }
         }        
     }
+}

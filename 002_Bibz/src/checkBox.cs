@@ -7,7 +7,10 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using System.Collections.Generic;
 using StorageLibraryUI;
+using Bibz;
 
+namespace StorageLibraryUI
+{
     /// <summary>
     /// Menu check box drawn from the shared Game1.imageMap textures. The value of level picks which
     /// caption appears when the box is highlighted with highLightThreeHigh set to 1.
@@ -147,3 +150,4 @@ using StorageLibraryUI;
             }
         }
     }
+}

@@ -10,7 +10,10 @@ using System.Collections.Generic;
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
 using StorageLibraryUI;
+using Bibz;
 
+namespace StorageLibraryUI
+{
 
     /// <summary>
     /// Wheel-style selector: a title piece at rectMain plus one comboItem per entry. Each entry
@@ -106,3 +109,4 @@ using StorageLibraryUI;
             }
         }
     }
+}

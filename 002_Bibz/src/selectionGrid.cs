@@ -9,6 +9,8 @@ using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
 using StorageLibraryUI;
 
+namespace StorageLibraryUI
+{
     /// <summary>
     /// Holds a drawn rectangle and a mouse hit rectangle, both empty at first. Only the safe-view
     /// rectangle is kept from the constructor arguments.
@@ -28,3 +30,4 @@ using StorageLibraryUI;
 
     
     }
+}

@@ -191,6 +191,9 @@ namespace Bibz
             playerTexture.Add(Content.Load<Texture2D>("Characters\\character"));
             pickup = new List<Pickup>();
 
+            imageMap = new Dictionary<string, Texture2D>();
+            foreach (string key in new[] { "left", "leftHigh", "right", "rightHigh", "middle", "middleHigh", "endComboWheel", "endComboWheelHigh", "item", "itemHigh", "check" })
+                imageMap[key] = Content.Load<Texture2D>("Menus\\" + key);
             font = Content.Load<SpriteFont>("Fonts\\GameFont");
             menuVar.loadContent(Content, font, allOutfits);
             pause.loadContent(Content, font);

@@ -378,6 +378,7 @@ namespace Bibz
                             pause.selectedState = 1;
                             pause.horizSelected = 2;
                             pause.inRegionSettor = true;
+                            pause.LastPlayer1State = gamePadState;
 
                         }
                     }
@@ -606,6 +607,7 @@ namespace Bibz
                 levelSelectPage--;
                 levelSelectPage = Math.Max(levelSelectPage, 0);
             }
+            if (keyboardState.IsKeyDown(Keys.F2) && LastPlayer1StateKeyboard.IsKeyUp(Keys.F2)) state = menuState.levelEditor;
             // This turns row, column and page into a level index, with 9 levels per page. For
             // example, row 1, column 2 on page 1 gives 1*3 + 2 + 9 = 14. The index can point past
             // the last level, so the A handler checks it against levels.Count.

@@ -608,7 +608,7 @@ namespace Bibz
         }
         public void Draw(SpriteBatch sb, int currentP, Texture2D healthT, Options options, SpriteFont fnt, List<Texture2D> powerUpTs)
         {
-            if (options.optionData.gameType == Options.gameTypes.Free_For_All || options.optionData.gameType == Options.gameTypes.Team)//for ffa or team draw health
+            if (options.optionData.gameType == Options.gameTypes.FreeForAll || options.optionData.gameType == Options.gameTypes.Team)//for ffa or team draw health
             {
                 DrawStats(sb, currentP, healthT, options);
             }
@@ -633,7 +633,7 @@ namespace Bibz
             //draw current power up
             DrawPowerups(sb, powerUpTs, currentP, options);
         }
-        public void Draw(SpriteBatch sb, int currentP, Options options, float scale)
+        public void Draw(SpriteBatch sb, int currentP, Options options, float scale = 1f)
         {
             if (options.optionData.gameType == Options.gameTypes.Team)
             {
@@ -1129,8 +1129,7 @@ namespace Bibz
                 menu.allOutfits[0].accessories[1][2].unlocked = true;
             }
             //win 5 zombies to unlock level 13
-            menu.achievmentStrings[10] = "Win 8 zombie games\nnew level";
-            // This unlock checks zombieWon >= 5. The displayed text states a different count.
+            menu.achievmentStrings[10] = "Win 5 zombie games\nnew level";
             if (playerData.zombieWon >= 5)
             {
                 updateToShow(10);

@@ -1,0 +1,19 @@
+using Xunit;
+
+namespace Bibz.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void GameStartsOnTheMainMenu()
+        {
+            Harness.Run(h =>
+            {
+                h.Frames(5);
+                Assert.Equal(Menu.menuState.menu, h.Menu.state);
+                Assert.Equal(27, h.Levels.Count);
+                Assert.NotNull(EasyStorage.SaveDevice.ReferenceEquals(Global.SaveDevice, null) ? null : Global.SaveDevice);
+            });
+        }
+    }
+}
