@@ -51,6 +51,7 @@ using Microsoft.Xna.Framework.Input;
             accessories[1].Add(new Accessory(Content, "glasses_b", 0));
             accessories[1].Add(new Accessory(Content, "glasses", 100));
             accessories[1].Add(new Accessory(Content, "3ds", 150));
+            accessories[1].Add(new Accessory(Content, "jacket", 200));
             
             accessories.Add(new List<Accessory>());
             // Both axes use the same level value, 300. Slot 2 has no entry with level 0.

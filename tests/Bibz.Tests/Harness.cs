@@ -99,13 +99,45 @@ namespace Bibz.Tests
             Assert.Equal(Menu.menuState.menu, Menu.state);
         }
 
-        /// <summary>From the menu: A to the level select, A on the framed level, A answers slot 0.</summary>
+        /// <summary>From the menu or the level select: A on the framed level.</summary>
         public void ToQuiz()
         {
-            Tap(0, Buttons.A);
+            if (Menu.state == Menu.menuState.menu)
+                Tap(0, Buttons.A);
             Assert.Equal(Menu.menuState.levelSelect, Menu.state);
             Tap(0, Buttons.A);
             Assert.Equal(Menu.menuState.quiz, Menu.state);
+        }
+
+        /// <summary>From the menu to a round: the framed level, quiz slot 0 for player 1.</summary>
+        public void StartRound()
+        {
+            ToQuiz();
+            Tap(0, Buttons.A);
+            Tap(0, Buttons.A);
+            Assert.Equal(Menu.menuState.game, Menu.state);
+        }
+
+        /// <summary>Player 2 loses a last life (every player a zombie in Zombie): game over.</summary>
+        public void EndRound()
+        {
+            List<Player> p = Players;
+            for (int i = 1; i < p.Count; i++)
+            {
+                p[i].lives = 1;
+                p[i].die(Options, p, i);
+            }
+            if (Options.optionData.gameType == Options.gameTypes.Zombie)
+                p[0].die(Options, p, 0);
+            Frames();
+            Assert.Equal(Menu.menuState.gameOver, Menu.state);
+        }
+
+        public Player NewPlayer(int x = 0, int y = 0)
+        {
+            Player p = new Player((List<Microsoft.Xna.Framework.Graphics.Texture2D>)Field(Game, "medalTexture"), null, new Rectangle(0, 0, 1280, 720), -1, Menu.allOutfits[0]);
+            p.position = new Vector2(x, y);
+            return p;
         }
 
         public static object Field(object o, string name)
@@ -123,9 +155,15 @@ namespace Bibz.Tests
             o.GetType().GetField(name, All).SetValue(o, value);
         }
 
+        /// <summary>
+        /// MonoGame shuts OpenAL down with the game but leaves its sound system marked as set up;
+        /// marking it not set up lets the next game open OpenAL again.
+        /// </summary>
         public void Dispose()
         {
             Game.Dispose();
+            FieldInfo state = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", All);
+            state.SetValue(null, Enum.ToObject(state.FieldType, 0));
         }
     }
 }

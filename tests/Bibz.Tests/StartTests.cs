@@ -5,14 +5,14 @@ namespace Bibz.Tests
     public class StartTests
     {
         [Fact]
-        public void GameStartsOnTheMainMenu()
+        public void GameStartsAndDrawsTheMainMenu()
         {
             Harness.Run(h =>
             {
                 h.Frames(5);
                 Assert.Equal(Menu.menuState.menu, h.Menu.state);
                 Assert.Equal(27, h.Levels.Count);
-                Assert.NotNull(EasyStorage.SaveDevice.ReferenceEquals(Global.SaveDevice, null) ? null : Global.SaveDevice);
+                Assert.True(Global.SaveDevice.IsReady);
             });
         }
     }
