@@ -150,11 +150,6 @@ namespace Bibz.Tests
             throw new MissingFieldException(name);
         }
 
-        public static void SetField(object o, string name, object value)
-        {
-            o.GetType().GetField(name, All).SetValue(o, value);
-        }
-
         /// <summary>
         /// MonoGame shuts OpenAL down with the game but leaves its sound system marked as set up;
         /// marking it not set up lets the next game open OpenAL again.

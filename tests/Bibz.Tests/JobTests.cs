@@ -38,7 +38,6 @@ namespace Bibz.Tests
             Harness.Run(h =>
             {
                 h.JoinPlayerOne();
-                Options.Optns o = h.Options.optionData;
                 h.Tap(0, Buttons.DPadDown);
                 h.Tap(0, Buttons.DPadLeft);
                 Assert.Equal(Options.gameTypes.Zombie, h.Options.optionData.gameType);

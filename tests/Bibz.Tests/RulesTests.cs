@@ -117,17 +117,13 @@ namespace Bibz.Tests
                 stomper.playersCollide(0, 2, all, ffa);
                 Assert.Equal(2, stomper.score);
                 Assert.Equal(new[] { 0, 1, 0 }, stomper.meds.totals);
-                stomper.velocity.Y = 5;
-                bounceCheck(stomper, h.NewPlayer(100, 100), ffa);
+                Player bouncer = h.NewPlayer(100, 20), under = h.NewPlayer(100, 100);
+                bouncer.velocity.Y = 5;
+                bouncer.team = under.team = 2;
+                bouncer.playersCollide(0, 1, new List<Player> { bouncer, under }, ffa);
+                Assert.Equal(-4, bouncer.velocity.Y, 3);
+                Assert.Equal(under.position.Y - bouncer.height, bouncer.position.Y);
             });
-        }
-
-        static void bounceCheck(Player top, Player bottom, Options o)
-        {
-            bottom.team = top.team = 2;
-            top.playersCollide(0, 1, new List<Player> { top, bottom }, o);
-            Assert.Equal(-4, top.velocity.Y, 3);
-            Assert.Equal(bottom.position.Y - top.height, top.position.Y);
         }
 
         [Fact]

@@ -8,7 +8,7 @@ namespace Bibz
     public static class Audio
     {
         public static AudioEngine audioEngine;
-        public static WaveBank waveBank;
+        static WaveBank waveBank;
         public static SoundBank soundBank;
         public static int musicSegmentNum;
 
