@@ -110,21 +110,21 @@ namespace Bibz
                 if (b.move.X != 0)
                 {
                     b.bounds.X += (int)Math.Round(b.move.X);
-                    b.bounds.X = keepInside(b, b.bounds.X, b.movementBounds.Left, b.movementBounds.Right, ref b.move.X);
+                    b.bounds.X = keepInside(b.bounce, b.bounds.X, b.movementBounds.Left, b.movementBounds.Right, ref b.move.X);
                 }
                 if (b.move.Y != 0)
                 {
                     b.bounds.Y += (int)Math.Round(b.move.Y);
-                    b.bounds.Y = keepInside(b, b.bounds.Y, b.movementBounds.Top, b.movementBounds.Bottom, ref b.move.Y);
+                    b.bounds.Y = keepInside(b.bounce, b.bounds.Y, b.movementBounds.Top, b.movementBounds.Bottom, ref b.move.Y);
                 }
             }
         }
 
-        static int keepInside(box b, int value, int low, int high, ref float move)
+        static int keepInside(bool bounce, int value, int low, int high, ref float move)
         {
             if ((move < 0 && value < low) || (move > 0 && value > high))
             {
-                if (b.bounce)
+                if (bounce)
                 {
                     move = -move;
                     return move > 0 ? low : high;
