@@ -56,11 +56,10 @@ namespace StorageLibraryUI
                     spriteBatch.Draw(Game1.imageMap["endComboWheelHigh"], new Vector2(rectMain.X - 10, rectMain.Y + 12), null, new Color(255, 255, 255, 255), 0.0f, new Vector2(0.0f, 0.0f), 1.0f, SpriteEffects.None, 0.0f);
                 }
 
-                // An entry equal to the signed-in gamertag uses a different horizontal offset from
-                // the centring used by other entries.
+                // An entry equal to the signed-in gamertag is centred on its box like the others.
                 if (gamerProfile != null && content == gamerProfile.Gamertag)
                 {
-                    spriteBatch.DrawString(font, content, new Vector2(rectMain.X - (int)font.MeasureString(content).X * 2 + rectMain.Width * 2, rectMain.Y + rectMain.Height / 2 - font.MeasureString(content).Y / 2), Color.Black);
+                    spriteBatch.DrawString(font, content, new Vector2(rectMain.X - (int)font.MeasureString(content).X / 2 + rectMain.Width / 2, rectMain.Y + rectMain.Height / 2 - font.MeasureString(content).Y / 2), Color.Black);
                 }
                 else
                 {

@@ -47,11 +47,11 @@ namespace StorageLibraryUI
             {
                 if (newTitle == "Time")
                 {
-                    content.Add(new comboItem(new Rectangle(rectMain.X,rectMain.Y + rectMain.Height * (i+1),rectMain.Width,rectMain.Height),newContent[i],newPosition));
+                    content.Add(new comboItem(new Rectangle(rectMain.X,rectMain.Y + rectMain.Height * (i+1),rectMain.Width,rectMain.Height),newContent[i],i));
                 }
                 else
                 {
-                   content.Add(new comboItem(new Rectangle(rectMain.X,rectMain.Y + rectMain.Height, rectMain.Width, rectMain.Height * (i + 1)), newContent[i], newPosition));
+                   content.Add(new comboItem(new Rectangle(rectMain.X,rectMain.Y + rectMain.Height, rectMain.Width, rectMain.Height * (i + 1)), newContent[i], i));
                 }
             }
         }

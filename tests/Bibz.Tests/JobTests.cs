@@ -349,6 +349,11 @@ namespace Bibz.Tests
                 h.TapKey(Keys.NumPad9);
                 Rectangle r = lvl.boxes[count].bounds;
                 Assert.Equal(new Rectangle(600, 350, 101, 20), r);
+                EasyStorage.IAsyncSaveDevice device = Global.SaveDevice;
+                Global.SaveDevice = null;
+                h.TapKey(Keys.S);
+                Global.SaveDevice = device;
+                Assert.Equal(Menu.menuState.levelEditor, h.Menu.state);
                 h.TapKey(Keys.S);
                 string file = Path.Combine(h.SaveDir, Global.containerName, Global.fileName_Level + lvl.name);
                 string last = File.ReadAllLines(file).Last(l => l.Contains("addBox("));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using StorageLibraryUI;
 using Xunit;
@@ -44,22 +45,44 @@ namespace Bibz.Tests
         }
 
         [Fact]
-        public void ComboBoxTurnsOnceUntilChangedIsClearedAndWrapsOnlyAtTheTop()
+        public void ComboBoxEntriesTakeTheirOwnSlotsTurnOnceUntilChangedIsClearedAndWrapOnlyAtTheTop()
         {
             comboBox c = new comboBox(screen, screen, new List<string> { "a", "b", "c" }, new Rectangle(0, 0, 60, 60), "t", 0);
+            Assert.Equal(new[] { 0, 1, 2 }, c.content.Select(i => i.position));
             c.direction(1);
             c.direction(1);
-            Assert.All(c.content, i => Assert.Equal(1, i.position));
+            Assert.Equal(new[] { 1, 2, 0 }, c.content.Select(i => i.position));
             c.changed = false;
             c.direction(0);
             Assert.False(c.changed);
-            c.direction(1);
-            c.changed = false;
-            c.direction(1);
-            Assert.All(c.content, i => Assert.Equal(0, i.position));
-            c.changed = false;
             c.direction(-1);
-            Assert.All(c.content, i => Assert.Equal(-1, i.position));
+            Assert.Equal(new[] { 0, 1, -1 }, c.content.Select(i => i.position));
+        }
+
+        [Fact]
+        public void AComboEntryHoldingTheGamertagIsCentredLikeAnyOther()
+        {
+            Harness.Run(h =>
+            {
+                GraphicsDevice device = h.Game.GraphicsDevice;
+                SpriteBatch batch = new SpriteBatch(device);
+                SpriteFont font = h.Game.Content.Load<SpriteFont>("Fonts\\GameFont");
+                comboItem item = new comboItem(new Rectangle(300, 100, 60, 60), "Gamertag Tester", 0);
+                Func<GamerProfile, Color[]> render = profile =>
+                {
+                    RenderTarget2D target = new RenderTarget2D(device, 600, 300);
+                    device.SetRenderTarget(target);
+                    device.Clear(Color.White);
+                    batch.Begin();
+                    item.draw(batch, 1, font, profile);
+                    batch.End();
+                    device.SetRenderTarget(null);
+                    Color[] pixels = new Color[600 * 300];
+                    target.GetData(pixels);
+                    return pixels;
+                };
+                Assert.True(render(null).SequenceEqual(render(new GamerProfile { Gamertag = "Gamertag Tester" })));
+            });
         }
 
         [Fact]

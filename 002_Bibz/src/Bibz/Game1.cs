@@ -226,6 +226,7 @@ namespace Bibz
                 }
                 else if (musicMenu.IsPaused || musicMenu.IsStopped)
                 {
+                    musicMenu.Dispose();
                     Audio.musicSegmentNum = Audio.musicSegmentNum % 3 + 1;
                     musicMenu = Audio.soundBank.GetCue("GameMusic-0" + Audio.musicSegmentNum);
                     musicMenu.Play();
@@ -457,6 +458,7 @@ namespace Bibz
                 if (pickup[i].update(player))
                 {
                     pickup.RemoveAt(i);
+                    i--;
                 }
             }
             // In Race mode with no flag present, a flag appears with a chance of 1 in 50 per
@@ -1164,7 +1166,7 @@ for(int i = 0; i < 4*screenWidth/90; i++)
     }
 }
 // A fixed block hanging half off the right edge, placed after the random grid.
-allLevels[allLevels.Count-1].addBox(viewportRect.Width-45,475,90,30,new Vector2(0,0), blockTexture);
+allLevels[allLevels.Count-1].addBox(screenWidth-45,475,90,30,new Vector2(0,0), blockTexture);
             // Textures are loaded only after every level is defined.
             for (int i = 0; i < allLevels.Count; i++)
             {

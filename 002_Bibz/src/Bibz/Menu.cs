@@ -382,9 +382,8 @@ namespace Bibz
 
                         }
                     }
-                    // This runs for the player just joined. It is the last in the list only when
-                    // the player was appended, not when a CPU slot was taken over.
-                    updateChar(player, player.Count - 1, options);
+                    // This runs for the player just joined, appended or in the CPU slot taken over.
+                    updateChar(player, controllerToPlayerMapping[a], options);
                 }
                 #endregion
             }

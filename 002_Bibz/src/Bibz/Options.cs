@@ -231,8 +231,7 @@ namespace Bibz
 
         public void saveLevel(level lvlsv, int levelNum)
         {
-            // SaveDevice is used with no null check here, unlike load and save.
-            if (Global.SaveDevice.IsReady)
+            if (Global.SaveDevice != null && Global.SaveDevice.IsReady)
             {
                 Global.SaveDevice.SaveAsync(
                 Global.containerName,

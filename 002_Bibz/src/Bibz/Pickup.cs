@@ -94,8 +94,8 @@ namespace Bibz
             int randomBoxIndex = currentLevel.boxes.Count;
             Rectangle bounds = currentLevel.boxes[rnd.Next(randomBoxIndex)].bounds;
             position = new Vector2(
-                (bounds.X - 5 + rnd.Next(bounds.Width + 10)) % (viewRect.Width - 60),
-                (bounds.Y - rnd.Next(60) - sprite.Height - 30) % (viewRect.Height - 60));
+                MathHelper.Clamp(bounds.X - 5 + rnd.Next(bounds.Width + 10), 0, viewRect.Width - 60),
+                MathHelper.Clamp(bounds.Y - rnd.Next(60) - sprite.Height - 30, 0, viewRect.Height - 60));
                 //-60 to stop crates spawning too close to the edge l->r and t->b
             contains = crate.racePoint;
             maxLife = life;
