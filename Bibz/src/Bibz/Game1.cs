@@ -479,7 +479,7 @@ namespace Bibz
             }
         }
         /// <summary>
-        /// Ends the round as follows. In game type 0 or Team, any player reaching 0 lives ends it.
+        /// Ends the round as follows. In FreeForAll or Team, any player reaching 0 lives ends it.
         /// In Race, any player reaching a raceScore of 5 ends it. In Zombie, it ends only when
         /// every player is a zombie, and the first non-zombie stops the check. An empty player list
         /// never ends the round.
@@ -489,7 +489,7 @@ namespace Bibz
             bool gameOver = false;
             for (int i = 0; i < player.Count; i++)
             {
-                if (player[i].lives == 0 && ((int)options.optionData.gameType == 0 || options.optionData.gameType == Options.gameTypes.Team))
+                if (player[i].lives == 0 && (options.optionData.gameType == Options.gameTypes.FreeForAll || options.optionData.gameType == Options.gameTypes.Team))
                 {
                     gameOver = true;
                     break;

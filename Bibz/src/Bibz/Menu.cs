@@ -112,9 +112,9 @@ namespace Bibz
             QuizQuestions = Content.Load<List<Question>>(@"Menus\quiz");
             quizFont = Content.Load<SpriteFont>(@"Fonts\QuizFont");
             starTexture = Content.Load<Texture2D>(@"Menus\star");
-            achievmentStrings = new string[16];
-            achievmentsTextures = new Texture2D[16];
-            for (int a = 0; a < 16; a++)
+            achievmentStrings = new string[Global.achievmentsCount];
+            achievmentsTextures = new Texture2D[Global.achievmentsCount];
+            for (int a = 0; a < Global.achievmentsCount; a++)
             {
                 achievmentsTextures[a] = Content.Load<Texture2D>((a + 1 < 10 ? @"Achievments\achievments_0" : @"Achievments\achievments_") + (a + 1).ToString());
                 achievmentStrings[a] = "";
@@ -261,13 +261,13 @@ namespace Bibz
                     if (a > 0)
                     {
                         // move down menu with left thumb, or DPad
-                        if ((player[a].PlayerState.ThumbSticks.Left.Y > 0.55f) && (player[a].LastPlayerState.ThumbSticks.Left.Y <= 0.55f) || 
+                        if ((player[a].PlayerState.ThumbSticks.Left.Y > Global.controllerDeadZone) && (player[a].LastPlayerState.ThumbSticks.Left.Y <= Global.controllerDeadZone) || 
                             ((player[a].PlayerState.DPad.Up == ButtonState.Pressed) && (player[a].LastPlayerState.DPad.Up != ButtonState.Pressed)))
                         {
                             player[a].selected -= 1;
                             if (player[a].selected == -1) player[a].selected = 0;
                         }
-                        if ((player[a].PlayerState.ThumbSticks.Left.Y < -0.55f) && (player[a].LastPlayerState.ThumbSticks.Left.Y >= -0.55f) ||
+                        if ((player[a].PlayerState.ThumbSticks.Left.Y < -Global.controllerDeadZone) && (player[a].LastPlayerState.ThumbSticks.Left.Y >= -Global.controllerDeadZone) ||
                             ((player[a].PlayerState.DPad.Down == ButtonState.Pressed) && (player[a].LastPlayerState.DPad.Down != ButtonState.Pressed)))
                         {
                             player[a].selected = Math.Min(3, player[a].selected+1);
@@ -279,7 +279,7 @@ namespace Bibz
             {
                 gamePadState = player[0].PlayerState;
                 // player 1 moves selected item up with left stick/ up arrow
-                if (gamePadState.ThumbSticks.Left.Y > 0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= 0.55f ||
+                if (gamePadState.ThumbSticks.Left.Y > Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= Global.controllerDeadZone ||
                     gamePadState.DPad.Up == ButtonState.Pressed && LastPlayer1State.DPad.Up != ButtonState.Pressed ||
                    (keyboardState.IsKeyDown(Keys.Up) &&  LastPlayer1StateKeyboard.IsKeyUp(Keys.Up)))
                 {
@@ -288,7 +288,7 @@ namespace Bibz
                 }
 
                 // player 1 moves selected item down with left stick/ down arrow
-                if (gamePadState.ThumbSticks.Left.Y < -0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= 0.55f ||
+                if (gamePadState.ThumbSticks.Left.Y < -Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= Global.controllerDeadZone ||
                     gamePadState.DPad.Down == ButtonState.Pressed && LastPlayer1State.DPad.Down != ButtonState.Pressed ||
                 (keyboardState.IsKeyDown(Keys.Down) &&  LastPlayer1StateKeyboard.IsKeyUp(Keys.Down)))
                 {
@@ -428,11 +428,11 @@ namespace Bibz
                         // 1's stick changes the settings below instead.
                         if (a > 0 || (a == 0 && editingPlayer))
                         {
-                            if (Math.Abs(player[a].LastPlayerState.ThumbSticks.Left.X) < 0.55f && 
+                            if (Math.Abs(player[a].LastPlayerState.ThumbSticks.Left.X) < Global.controllerDeadZone && 
                                 player[a].LastPlayerState.DPad.Left == ButtonState.Released && 
                                 player[a].LastPlayerState.DPad.Right == ButtonState.Released)
                             {
-                                if (player[a].PlayerState.ThumbSticks.Left.X < -0.55f || player[a].PlayerState.DPad.Left == ButtonState.Pressed)
+                                if (player[a].PlayerState.ThumbSticks.Left.X < -Global.controllerDeadZone || player[a].PlayerState.DPad.Left == ButtonState.Pressed)
                                 {
                                     if (player[a].selected >= 0 && player[a].selected < 3)
                                     {
@@ -451,7 +451,7 @@ namespace Bibz
                                         changeChar(false, player, a, options);
                                     }
                                 }
-                                else if (player[a].PlayerState.ThumbSticks.Left.X > 0.55f || player[a].PlayerState.DPad.Right == ButtonState.Pressed)
+                                else if (player[a].PlayerState.ThumbSticks.Left.X > Global.controllerDeadZone || player[a].PlayerState.DPad.Right == ButtonState.Pressed)
                                 {
                                     if (player[a].selected >= 0 && player[a].selected < 3)
                                     {
@@ -478,13 +478,13 @@ namespace Bibz
                     // only react to a fresh press of left or right
                     if ((keyboardState.IsKeyDown(Keys.Left) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Left)) ||
                         (keyboardState.IsKeyDown(Keys.Right) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Right)) ||
-                        (Math.Abs(player[0].PlayerState.ThumbSticks.Left.X) > 0.55f && Math.Abs(player[0].LastPlayerState.ThumbSticks.Left.X) < 0.55f) ||
+                        (Math.Abs(player[0].PlayerState.ThumbSticks.Left.X) > Global.controllerDeadZone && Math.Abs(player[0].LastPlayerState.ThumbSticks.Left.X) < Global.controllerDeadZone) ||
                         (player[0].PlayerState.DPad.Right == ButtonState.Pressed && player[0].LastPlayerState.DPad.Right != ButtonState.Pressed) ||
                         (player[0].PlayerState.DPad.Left == ButtonState.Pressed && player[0].LastPlayerState.DPad.Left != ButtonState.Pressed))
                     {
                         // Left and right cycle the game type, CPU count from 0 to 3, and
                         // difficulty from 0 to 2, wrapping at both ends.
-                        if ((player[0].PlayerState.ThumbSticks.Left.X < -0.55f) || player[0].PlayerState.DPad.Left == ButtonState.Pressed ||
+                        if ((player[0].PlayerState.ThumbSticks.Left.X < -Global.controllerDeadZone) || player[0].PlayerState.DPad.Left == ButtonState.Pressed ||
                             keyboardState.IsKeyDown(Keys.Left))
                         {
                             if (selected == 1)
@@ -512,7 +512,7 @@ namespace Bibz
                             }
                         }
                         if (keyboardState.IsKeyDown(Keys.Right) ||
-                            player[0].PlayerState.ThumbSticks.Left.X > 0.55f ||
+                            player[0].PlayerState.ThumbSticks.Left.X > Global.controllerDeadZone ||
                             player[0].PlayerState.DPad.Right == ButtonState.Pressed)
                         {
                             if (selected == 1)
@@ -560,14 +560,14 @@ namespace Bibz
             // Column moves react only when the stick or D-pad was at rest on the previous frame,
             // so holding a direction moves one column at a time. The keyboard has its own edge
             // check.
-            if (Math.Abs(LastPlayer1State.ThumbSticks.Left.X) <= 0.55f && (LastPlayer1State.DPad.Left == ButtonState.Released && LastPlayer1State.DPad.Right == ButtonState.Released))
+            if (Math.Abs(LastPlayer1State.ThumbSticks.Left.X) <= Global.controllerDeadZone && (LastPlayer1State.DPad.Left == ButtonState.Released && LastPlayer1State.DPad.Right == ButtonState.Released))
             {
-                if (gamePadState.ThumbSticks.Left.X > 0.55f || gamePadState.DPad.Right == ButtonState.Pressed || (keyboardState.IsKeyDown(Keys.Right) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Right)))
+                if (gamePadState.ThumbSticks.Left.X > Global.controllerDeadZone || gamePadState.DPad.Right == ButtonState.Pressed || (keyboardState.IsKeyDown(Keys.Right) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Right)))
                 {
                     levelSelectCol++;
                     if (levelSelectCol > levelSelectNumCols - 1) levelSelectCol = 0;
                 }
-                if (gamePadState.ThumbSticks.Left.X < -0.55f || gamePadState.DPad.Left == ButtonState.Pressed || (keyboardState.IsKeyDown(Keys.Left) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Left)))
+                if (gamePadState.ThumbSticks.Left.X < -Global.controllerDeadZone || gamePadState.DPad.Left == ButtonState.Pressed || (keyboardState.IsKeyDown(Keys.Left) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Left)))
                 {
                     levelSelectCol--;
                     if (levelSelectCol < 0) levelSelectCol = levelSelectNumCols - 1;
@@ -985,7 +985,7 @@ namespace Bibz
                 
                 // achievment icons in a row under the panel
                 int achSize = 0;
-                for (int curAch = 0; curAch < 16; curAch++)
+                for (int curAch = 0; curAch < Global.achievmentsCount; curAch++)
                 {
                     if (pl[a].achievmentsToShow[curAch])
                     {

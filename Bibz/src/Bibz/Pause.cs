@@ -124,7 +124,7 @@ namespace Bibz
             {
                 // Stick input counts only on the frame it crosses 0.55 from rest. Holding the
                 // stick therefore moves the selection one step, not one step per frame.
-                if (gamePadState.ThumbSticks.Left.Y > 0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= 0.55f ||
+                if (gamePadState.ThumbSticks.Left.Y > Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= Global.controllerDeadZone ||
                     gamePadState.DPad.Up == ButtonState.Pressed && LastPlayer1State.DPad.Up == ButtonState.Released ||
                     keyboardState.IsKeyDown(Keys.Up) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Up))
                 {
@@ -132,7 +132,7 @@ namespace Bibz
                     sanitizeSelected();
                 }
 
-                if (gamePadState.ThumbSticks.Left.Y < -0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= 0.55f ||
+                if (gamePadState.ThumbSticks.Left.Y < -Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= Global.controllerDeadZone ||
                     gamePadState.DPad.Down == ButtonState.Pressed && LastPlayer1State.DPad.Down == ButtonState.Released ||
                     keyboardState.IsKeyDown(Keys.Down) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Down))
                 {
@@ -229,7 +229,7 @@ namespace Bibz
                 {
                     achievmentPosn.Y = 0;
                     topAchievment++;
-                    topAchievment %= 16;
+                    topAchievment %= Global.achievmentsCount;
                 }
                 else
                     if (achievmentPosn.Y > 0)
@@ -237,8 +237,8 @@ namespace Bibz
                         achievmentPosn.Y = -achievmentHeight;
                         // Adding 15 and taking mod 16 steps back by one without ever going
                         // negative.
-                        topAchievment += 16 - 1;
-                        topAchievment %= 16;
+                        topAchievment += Global.achievmentsCount - 1;
+                        topAchievment %= Global.achievmentsCount;
                     }
 
             }
@@ -264,7 +264,7 @@ namespace Bibz
                 inRegionSettor = false;
             }
 
-            if (Math.Abs(gamePadState.ThumbSticks.Left.Y) > 0.55f)
+            if (Math.Abs(gamePadState.ThumbSticks.Left.Y) > Global.controllerDeadZone)
             {
                 // The stick only gets here past 0.55, so delta is 1 or 2 pixels per frame. Pushing
                 // up lowers Y and so enlarges the area.
@@ -291,7 +291,7 @@ namespace Bibz
 
         public void inputInSettings(Options options, List<Player> players, Menu menu, KeyboardState keyboardState)
         {
-            if (gamePadState.ThumbSticks.Left.Y > 0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= 0.55f ||
+            if (gamePadState.ThumbSticks.Left.Y > Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= Global.controllerDeadZone ||
                 gamePadState.DPad.Up == ButtonState.Pressed && LastPlayer1State.DPad.Up == ButtonState.Released ||
                 keyboardState.IsKeyDown(Keys.Up) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Up))
             {
@@ -300,7 +300,7 @@ namespace Bibz
                 if(horizSelected > 0)
                     horizSelected--;
             }
-            if (gamePadState.ThumbSticks.Left.Y < -0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= 0.55f ||
+            if (gamePadState.ThumbSticks.Left.Y < -Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.Y) <= Global.controllerDeadZone ||
                 gamePadState.DPad.Down == ButtonState.Pressed && LastPlayer1State.DPad.Down == ButtonState.Released  ||
                 keyboardState.IsKeyDown(Keys.Down) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Down))
             {
@@ -314,13 +314,13 @@ namespace Bibz
             }
             if (keyboardState.IsKeyDown(Keys.Left) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Left) ||
                 keyboardState.IsKeyDown(Keys.Right) && LastPlayer1StateKeyboard.IsKeyUp(Keys.Right) ||
-                Math.Abs(gamePadState.ThumbSticks.Left.X) > 0.55f && Math.Abs(LastPlayer1State.ThumbSticks.Left.X) < 0.55f ||
+                Math.Abs(gamePadState.ThumbSticks.Left.X) > Global.controllerDeadZone && Math.Abs(LastPlayer1State.ThumbSticks.Left.X) < Global.controllerDeadZone ||
                 gamePadState.DPad.Right == ButtonState.Pressed && LastPlayer1State.DPad.Right != ButtonState.Pressed ||
                 gamePadState.DPad.Left == ButtonState.Pressed && LastPlayer1State.DPad.Left != ButtonState.Pressed)
             {
                 // Both settings have only two values, so left and right both just toggle.
                 if (keyboardState.IsKeyDown(Keys.Left) ||
-                    (gamePadState.ThumbSticks.Left.X < -0.55f) ||
+                    (gamePadState.ThumbSticks.Left.X < -Global.controllerDeadZone) ||
                     (gamePadState.DPad.Left == ButtonState.Pressed))
                 {
                     if (horizSelected == 0)
@@ -329,7 +329,7 @@ namespace Bibz
                         options.optionData.questionDifficulty = (options.optionData.questionDifficulty == 0 ) ? 1 : 0;
                 }
                 if (keyboardState.IsKeyDown(Keys.Right) ||
-                    (gamePadState.ThumbSticks.Left.X > 0.55f) ||
+                    (gamePadState.ThumbSticks.Left.X > Global.controllerDeadZone) ||
                     (gamePadState.DPad.Right == ButtonState.Pressed))
                 {
                     if (horizSelected == 0)
@@ -531,7 +531,7 @@ namespace Bibz
             int maxNumBoxes = achievmentBoxBounds.Height / achievmentHeight+1;
             for (int i = 0; i < maxNumBoxes; i++)
             {
-                int index = (i + topAchievment) % 16;
+                int index = (i + topAchievment) % Global.achievmentsCount;
                 alpha = (pl.achievmentsUnlocked[index]) ? 140 : 0;
                 if (i == 0)
                 {

@@ -32,7 +32,7 @@ namespace Bibz
             tint = Color.White;
             currentLife = 0;
             // Weights out of 10: speed 0-1, jump 2-4, invisible 5-6, invincible 7. A roll of 8-9
-            // gives life only in gameType 0 or Team, and speed otherwise, so speed is more likely
+            // gives life only in FreeForAll or Team, and speed otherwise, so speed is more likely
             // outside those modes.
             int number = rnd.Next(10);
             if (number < 2)
@@ -57,7 +57,7 @@ namespace Bibz
                 sprite = sprt[3];
             }
             else if ((number < 10) &&
-                     ((int)options.optionData.gameType == 0 ||
+                     (options.optionData.gameType == Options.gameTypes.FreeForAll ||
                       options.optionData.gameType == Options.gameTypes.Team))
             {
                 contains = Pickup.crate.life;

@@ -88,9 +88,9 @@ namespace Bibz
             team = 0;
             activeBullets = 0;
             zombie = false;
-            achievmentsUnlocked = new bool[16];
-            achievmentsToShow = new bool[16];
-            for (int i = 0; i < 16; i++)
+            achievmentsUnlocked = new bool[Global.achievmentsCount];
+            achievmentsToShow = new bool[Global.achievmentsCount];
+            for (int i = 0; i < Global.achievmentsCount; i++)
             {
                 achievmentsUnlocked[i] = false;
                 achievmentsToShow[i] = false;
