@@ -362,87 +362,71 @@ namespace Bibz
         public void input()
         {
             GamePadState input = GamePad.GetState((PlayerIndex)controllerIndex);
-            GamePadTriggers triggers = input.Triggers;
             // Either trigger or the A button jumps. jump() ignores it while already airborne, so
             // holding the button does not re-jump.
-            if ((triggers.Left != 0 || (input.Buttons.A == ButtonState.Pressed || (input.Triggers.Right != 0))))
+            if (input.Triggers.Left != 0 || input.Buttons.A == ButtonState.Pressed || input.Triggers.Right != 0)
             {
                 jump();
             }
+            if (input.ThumbSticks.Left.X != 0)
             {
-                GamePadThumbSticks thumbSticks = input.ThumbSticks;
-                if (thumbSticks.Left.X != 0)
+                // Stick input scales speed by deflection. A d-pad press later in this method
+                // overrides it with a fixed 95% of full speed.
+                velocity.X = input.ThumbSticks.Left.X * playerSpeed;
+                if (rotation > 180)
                 {
-                    // Stick input scales speed by deflection. A d-pad press later in this method
-                    // overrides it with a fixed 95% of full speed.
-                    velocity.X = (input.ThumbSticks.Left.X * playerSpeed);
-                    if (rotation > 180)
+                    if (input.ThumbSticks.Left.X > 0)
                     {
-                        GamePadThumbSticks thumbSticks1 = input.ThumbSticks;
-                        if (thumbSticks1.Left.X > 0)
-                        {
-                            // rotation switches between two facing values by reflection around
-                            // 180. Starting at 90, it toggles 90 ↔ 270, so 360 - r flips the
-                            // facing only when the sign of input disagrees with it.
-                            rotation = 360.0f - rotation;
-                        }
-                    }
-                    if (rotation < 180)
-                    {
-                        GamePadThumbSticks thumbSticks2 = input.ThumbSticks;
-                        if (thumbSticks2.Left.X < 0)
-                        {
-                            rotation = 360.0f - rotation;
-                        }
+                        // rotation switches between two facing values by reflection around
+                        // 180. Starting at 90, it toggles 90 ↔ 270, so 360 - r flips the
+                        // facing only when the sign of input disagrees with it.
+                        rotation = 360.0f - rotation;
                     }
                 }
+                if (rotation < 180)
                 {
-                    GamePadDPad dPad = input.DPad;
-                    if (dPad.Left != ButtonState.Released)
+                    if (input.ThumbSticks.Left.X < 0)
                     {
-                        velocity.X = (float)(-.95 * playerSpeed);
-                        if (rotation < 180)
-                        {
-                            rotation = 360.0f - rotation;
-                        }
-                    }
-                    {
-                        GamePadDPad dPad1 = input.DPad;
-                        if (dPad1.Right != ButtonState.Released)
-                        {
-                            velocity.X = (float)(.95 * playerSpeed);
-                            if (rotation > 180)
-                            {
-                                rotation = 360.0f - rotation;
-                            }
-                        }
-                        {
-                            GamePadThumbSticks thumbSticks3 = input.ThumbSticks;
-                            // Holding down (stick below -0.65 or d-pad down) turns off allowHit.
-                            // That lets the player drop through goDown boxes. It is only set when
-                            // not already rising faster than gravity.
-                            if (((thumbSticks3.Left.Y < -.65)) || (((dPad1.Down == ButtonState.Pressed))))
-                            {
-                                if (velocity.Y <= gravity)
-                                {
-                                    allowHit = false;
-                                }
-                            }
-                            else if (!allowHit)//check if y value of ls is still negative (never checked before)
-                            {
-                                if (input.ThumbSticks.Left.Y >= 0)
-                                {
-                                    if (input.DPad.Down != ButtonState.Pressed)
-                                    {
-                                        allowHit = true;
-                                    }
-                                }
-                            }
-                        }
+                        rotation = 360.0f - rotation;
                     }
                 }
             }
-          
+            if (input.DPad.Left != ButtonState.Released)
+            {
+                velocity.X = (float)(-.95 * playerSpeed);
+                if (rotation < 180)
+                {
+                    rotation = 360.0f - rotation;
+                }
+            }
+            if (input.DPad.Right != ButtonState.Released)
+            {
+                velocity.X = (float)(.95 * playerSpeed);
+                if (rotation > 180)
+                {
+                    rotation = 360.0f - rotation;
+                }
+            }
+            // Holding down (stick below -0.65 or d-pad down) turns off allowHit. That lets the
+            // player drop through goDown boxes. It is only set when not already rising faster
+            // than gravity.
+            if (input.ThumbSticks.Left.Y < -.65 || input.DPad.Down == ButtonState.Pressed)
+            {
+                if (velocity.Y <= gravity)
+                {
+                    allowHit = false;
+                }
+            }
+            else if (!allowHit)//check if y value of ls is still negative (never checked before)
+            {
+                if (input.ThumbSticks.Left.Y >= 0)
+                {
+                    if (input.DPad.Down != ButtonState.Pressed)
+                    {
+                        allowHit = true;
+                    }
+                }
+            }
         } 
         //resets palyer powerups
         private void resetPlayerTraits(Options options)
