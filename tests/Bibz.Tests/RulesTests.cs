@@ -159,13 +159,13 @@ namespace Bibz.Tests
                     Options o = new Options();
                     o.optionData.gameType = type;
                     Player p = h.NewPlayer(500, 500);
-                    p.meds.SpriteCount = 3;
+                    p.meds.SpreeCount = 3;
                     p.health = 0;
                     setup(p);
                     p.die(o, new List<Player> { p }, 0);
                     Assert.Equal(1, p.deaths);
                     Assert.Equal(3, p.health);
-                    Assert.Equal(0, p.meds.SpriteCount);
+                    Assert.Equal(0, p.meds.SpreeCount);
                     Assert.Equal(new Vector2(30, 10), p.position);
                     return p;
                 };

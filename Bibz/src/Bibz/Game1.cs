@@ -313,14 +313,14 @@ namespace Bibz
                         player[i].input();
                     }
                     // The medal streak count is kept only while mkTime counts down. When it
-                    // reaches 0, MarkCount resets.
+                    // reaches 0, MultiKillCount resets.
                     if (player[i].meds.mkTime > 0)
                     {
                         player[i].meds.mkTime--;
                     }
                     else
                     {
-                        player[i].meds.MarkCount = 0;
+                        player[i].meds.MultiKillCount = 0;
                     }
                     player[i].update(currentLevel,player,i,options);
                     player[i].updateImage(options, player, i);
@@ -716,9 +716,7 @@ allLevels[allLevels.Count-1].addBox(1249, 688, 34, 20,false,false);
 
             //Desert Storm
             allLevels.Add(new level(viewportRect.Width, viewportRect.Height, "Desert Storm", "Levels\\background6"));
-            // Despite its name, this velocity is vertical (0, -1), so all the blocks below move
-            // along Y.
-            Vector2 right = new Vector2(0,-1);
+            Vector2 up = new Vector2(0,-1);
             allLevels[allLevels.Count-1].addBox(500,629,278,35);
             allLevels[allLevels.Count-1].addBox(113,609,115,84,false);
             allLevels[allLevels.Count-1].addBox(1165,651,119,57);
@@ -731,21 +729,21 @@ allLevels[allLevels.Count-1].addBox(1249, 688, 34, 20,false,false);
             allLevels[allLevels.Count-1].addBox(1174,123,104,30, true, true);
             allLevels[allLevels.Count-1].addBox(1092,219,189,30);
             allLevels[allLevels.Count-1].addBox(504,259,275,30);
-            allLevels[allLevels.Count - 1].addBox(238, 122, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(318, 122, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(398, 122, 90, 30,right,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(238, 122, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(318, 122, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(398, 122, 90, 30,up,blockTexture);
 
-            allLevels[allLevels.Count - 1].addBox(238, 492, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(318, 492, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(398, 492, 90, 30,right,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(238, 492, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(318, 492, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(398, 492, 90, 30,up,blockTexture);
 
-            allLevels[allLevels.Count - 1].addBox(788, 322, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(868, 322, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(948, 322, 90, 30,right,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(788, 322, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(868, 322, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(948, 322, 90, 30,up,blockTexture);
 
-            allLevels[allLevels.Count - 1].addBox(788,688, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(868,688, 90, 30,right,blockTexture);
-            allLevels[allLevels.Count - 1].addBox(948,688, 90, 30,right,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(788,688, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(868,688, 90, 30,up,blockTexture);
+            allLevels[allLevels.Count - 1].addBox(948,688, 90, 30,up,blockTexture);
 
             //HoverCars
             allLevels.Add(new level(viewportRect.Width, viewportRect.Height, "HoverCars", "Levels\\levelHoverCar", "Levels\\levelHoverCarF"));

@@ -13,14 +13,14 @@ namespace Bibz
 {
     public class Medals
     {
-        public int SpriteCount; 
+        public int SpreeCount; 
         public int lastsprC;
-        public int MarkCount;
+        public int MultiKillCount;
         public int lastmkC;
         public int mkTime;
         public int[] totals;
         public Texture2D DoubleMedalTexture;
-        public Texture2D SpriteMedalTexture;
+        public Texture2D SpreeMedalTexture;
         List<Texture2D> medalTexture;
 
         public Medals(List<Texture2D> mt)
@@ -31,9 +31,9 @@ namespace Bibz
 
         public void reset()
         {
-            SpriteCount = 0;
+            SpreeCount = 0;
             lastsprC = 0;
-            MarkCount = 0;
+            MultiKillCount = 0;
             lastmkC = 0;
             mkTime = 0;
             // A new array is made rather than cleared, so any array read earlier keeps its old
@@ -72,20 +72,20 @@ namespace Bibz
 
             // Only an exact count of 4 shows the streak medal, so a streak of five or more draws
             // nothing here.
-            if (SpriteCount == 4)
+            if (SpreeCount == 4)
             { sb.Draw(medalTexture[0], change, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0); }
 
             // A count of 3 shows the triple medal in place of the double, never both in one call.
-            if (MarkCount == 3)
+            if (MultiKillCount == 3)
             { sb.Draw(medalTexture[2], change, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0); }
             else
             {
-                if (MarkCount == 2)
+                if (MultiKillCount == 2)
                 { sb.Draw(medalTexture[1], change, null, Color.White, 0, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0); }
             }
             // These remember the counts as they were at the last draw.
-            lastsprC = SpriteCount;
-            lastmkC = MarkCount;
+            lastsprC = SpreeCount;
+            lastmkC = MultiKillCount;
         }
     }
 }

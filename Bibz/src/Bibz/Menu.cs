@@ -598,7 +598,7 @@ namespace Bibz
                 // The last page is (numLevels - 1) / 9, rounded down. For example, 9 levels give a
                 // single page 0, and 10 levels give pages 0 and 1. numLevels is set in
                 // drawLevelSelect, so it is 0 until the level select has been drawn once.
-                levelSelectPage = Math.Min(levelSelectPage, (int)((float)(numLevels - 1) / 9f));
+                levelSelectPage = Math.Min(levelSelectPage, (numLevels - 1) / 9);
             }
             if ((gamePadState.Triggers.Left > 0.1 && LastPlayer1State.Triggers.Left <= 0.1)
                || (keyboardState.IsKeyDown(Keys.LeftShift) && LastPlayer1StateKeyboard.IsKeyUp(Keys.LeftShift)))
@@ -817,16 +817,16 @@ namespace Bibz
             sb.DrawString(font, options.difficultyS[options.optionData.difficulty], new Vector2(optionColuoumnPosition.X - font.MeasureString(options.difficultyS[options.optionData.difficulty]).X / 2 - 60, optionColuoumnPosition.Y + 2 * optionRowHeight), fontColour);
 
             drawEditPlayers(sb, pl, options);
-            sb.Draw(hintsTexture, new Vector2(options.optionData.safeViewRectangle.Left, options.optionData.safeViewRectangle.Bottom - hintsTexture.Height / 3), new Rectangle(0, 0, (int)hintsTexture.Width, (int)hintsTexture.Height / 3), Color.White);
+            sb.Draw(hintsTexture, new Vector2(options.optionData.safeViewRectangle.Left, options.optionData.safeViewRectangle.Bottom - hintsTexture.Height / 3), new Rectangle(0, 0, hintsTexture.Width, hintsTexture.Height / 3), Color.White);
 
             if (!editingPlayer)
             {
                 if (pl.Count > 0)
                 {
-                    sb.Draw(editButton, new Vector2(118 - 8 * scaleFactor, 390), new Rectangle(0, 0, (int)editButton.Width, (int)editButton.Height / 2), Color.White, 0, new Vector2(0, 0), scaleFactor, SpriteEffects.None, 0);
+                    sb.Draw(editButton, new Vector2(118 - 8 * scaleFactor, 390), new Rectangle(0, 0, editButton.Width, editButton.Height / 2), Color.White, 0, new Vector2(0, 0), scaleFactor, SpriteEffects.None, 0);
                     if (selected == 0)
                     {
-                        sb.Draw(pause.aButtonTexture, new Vector2(initialOptionPosition.X + 278, initialOptionPosition.Y + optionRowHeight * selected - 21), new Rectangle(0, 0, (int)pause.aButtonTexture.Width, (int)pause.aButtonTexture.Height), Color.White, 0, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0);
+                        sb.Draw(pause.aButtonTexture, new Vector2(initialOptionPosition.X + 278, initialOptionPosition.Y + optionRowHeight * selected - 21), new Rectangle(0, 0, pause.aButtonTexture.Width, pause.aButtonTexture.Height), Color.White, 0, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0);
                     }
                     else
                     {
@@ -838,7 +838,7 @@ namespace Bibz
             }
             else
             {
-                sb.Draw(editButton, new Vector2(215, 390), new Rectangle(0, (int)editButton.Height / 2, (int)editButton.Width, (int)editButton.Height / 2), Color.White);
+                sb.Draw(editButton, new Vector2(215, 390), new Rectangle(0, editButton.Height / 2, editButton.Width, editButton.Height / 2), Color.White);
             }
             // draw characters
             int numPlayers = 0;
@@ -919,11 +919,11 @@ namespace Bibz
             int columnLength = 299;
             if (levelSelectPage > 0)
             {
-                sb.Draw(arrowTriggers, new Vector2(130 - 20 * scaleFactor, 60 - 8 * scaleFactor), new Rectangle(0, 0, (int)arrowTriggers.Width, (int)arrowTriggers.Height / 2), Color.White, 0, new Vector2(0, 0), scaleFactor, SpriteEffects.None, 0);
+                sb.Draw(arrowTriggers, new Vector2(130 - 20 * scaleFactor, 60 - 8 * scaleFactor), new Rectangle(0, 0, arrowTriggers.Width, arrowTriggers.Height / 2), Color.White, 0, new Vector2(0, 0), scaleFactor, SpriteEffects.None, 0);
             }
-            if (levelSelectPage < (int)((float)(numLevels-1) / 9f))
+            if (levelSelectPage < (numLevels-1) / 9)
             {
-                sb.Draw(arrowTriggers, new Vector2(1000 - 20 * scaleFactor, 60 - 8 * scaleFactor), new Rectangle(0, (int)arrowTriggers.Height / 2, (int)arrowTriggers.Width, (int)arrowTriggers.Height / 2), Color.White, 0, new Vector2(0, 0), scaleFactor, SpriteEffects.None, 0);
+                sb.Draw(arrowTriggers, new Vector2(1000 - 20 * scaleFactor, 60 - 8 * scaleFactor), new Rectangle(0, arrowTriggers.Height / 2, arrowTriggers.Width, arrowTriggers.Height / 2), Color.White, 0, new Vector2(0, 0), scaleFactor, SpriteEffects.None, 0);
             }
             for (int i = 0; i < 9; i++)
             {
@@ -947,8 +947,8 @@ namespace Bibz
             {
                 // The panels are evenly spaced across the width minus 246. For example, a width of
                 // 1280 gives 258 px per panel.
-                int panelSetX = (int)(viewportRectangle.Width - 246) / 4 * a + (128 + scoreTexture.Width / 4);
-                Rectangle scoreTextureSourceRect = new Rectangle(0, 0, (int)scoreTexture.Width / 2, scoreTexture.Height);
+                int panelSetX = (viewportRectangle.Width - 246) / 4 * a + (128 + scoreTexture.Width / 4);
+                Rectangle scoreTextureSourceRect = new Rectangle(0, 0, scoreTexture.Width / 2, scoreTexture.Height);
                 if (options.optionData.gameType == Options.gameTypes.Race) scoreTextureSourceRect.X = scoreTexture.Width / 2;
 
                 // This restores the tint saved in startGame, because in-game effects can change
@@ -981,7 +981,7 @@ namespace Bibz
                     pl[a].velocity = new Vector2(5, 0);
                     pl[a].updateImage(options, pl, a);
                 }
-                sb.Draw(hintsTexture, new Vector2(options.optionData.safeViewRectangle.Left, options.optionData.safeViewRectangle.Bottom - hintsTexture.Height / 3), new Rectangle(0, 2 * (int)hintsTexture.Height / 3, (int)hintsTexture.Width, (int)hintsTexture.Height / 3), Color.White);
+                sb.Draw(hintsTexture, new Vector2(options.optionData.safeViewRectangle.Left, options.optionData.safeViewRectangle.Bottom - hintsTexture.Height / 3), new Rectangle(0, 2 * hintsTexture.Height / 3, hintsTexture.Width, hintsTexture.Height / 3), Color.White);
                 
                 // achievment icons in a row under the panel
                 int achSize = 0;
@@ -991,7 +991,7 @@ namespace Bibz
                     {
                         // Earned achievement icons are packed left to right, 60 px apart, using a
                         // square source the size of the icon's height.
-                        sb.Draw(achievmentsTextures[curAch], new Vector2(panelSetX - scoreTexture.Width / 4 + achSize*60, options.optionData.safeViewRectangle.Height - achievmentsTextures[curAch].Height), new Rectangle(0, 0, (int)achievmentsTextures[curAch].Height, (int)achievmentsTextures[curAch].Height), Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
+                        sb.Draw(achievmentsTextures[curAch], new Vector2(panelSetX - scoreTexture.Width / 4 + achSize*60, options.optionData.safeViewRectangle.Height - achievmentsTextures[curAch].Height), new Rectangle(0, 0, achievmentsTextures[curAch].Height, achievmentsTextures[curAch].Height), Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
                         achSize++;
                     }
                 }
@@ -1072,7 +1072,7 @@ namespace Bibz
                     // Width/2.
                     velueVertically = 0;
                 }
-                sb.Draw(buyQuitTexture, new Vector2(862, 55), new Rectangle(velueVertically*(int)buyQuitTexture.Width/2, 0, (int)buyQuitTexture.Width/(1+velueVertically), (int)buyQuitTexture.Height), Color.White);
+                sb.Draw(buyQuitTexture, new Vector2(862, 55), new Rectangle(velueVertically*buyQuitTexture.Width/2, 0, buyQuitTexture.Width/(1+velueVertically), buyQuitTexture.Height), Color.White);
             }
         }
         private void reset(List<Player> players, Random randClass, Options options)

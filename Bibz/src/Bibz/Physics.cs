@@ -17,22 +17,20 @@ namespace Bibz
 
         public Vector2 findPosition(Vector2 Velocity, float elapsedTime)
         {
-            Vector2 newAcceleration;
+            Vector2 displacement;
             // Displacement over one step is v*t + ½*g*t². For v=0, t=1 and g=5.81 this gives
             // 2.905. X has no acceleration term.
-            newAcceleration.Y = (float)(Velocity.Y * elapsedTime + .5 * gravity * elapsedTime * elapsedTime);
-            newAcceleration.X = (float)(Velocity.X * elapsedTime);
+            displacement.Y = (float)(Velocity.Y * elapsedTime + .5 * gravity * elapsedTime * elapsedTime);
+            displacement.X = Velocity.X * elapsedTime;
             // This is an offset for one step, not an absolute position, so the caller adds it on.
-            Vector2 position = new Vector2(newAcceleration.X, newAcceleration.Y);
-
-            return position;
+            return displacement;
 
         }
 
         public float findVelocity(float initialVelocity, float elapsedTime) //elapsedTime is the time between frames
         {
             // For example, 0 + 0.5*5.81 = 2.905. Positive Y is downward.
-            return(float)(initialVelocity + elapsedTime * gravity);
+            return initialVelocity + elapsedTime * gravity;
         }
                
 

@@ -70,8 +70,7 @@ namespace Bibz
             }
             // Throws if the level has no boxes, because rnd.Next(0) returns 0 and the indexer is
             // then out of range.
-            int randomBoxIndex = currentLevel.boxes.Count;
-            Rectangle bounds = currentLevel.boxes[rnd.Next(randomBoxIndex)].bounds;
+            Rectangle bounds = currentLevel.boxes[rnd.Next(currentLevel.boxes.Count)].bounds;
             // X falls anywhere from 15 left of the box to 15 past its right edge. Y is 50 to 109
             // pixels above the box top, less the sprite height.
             position = new Vector2(
@@ -91,8 +90,7 @@ namespace Bibz
             tint = Color.White;
             currentLife = 0;
             sprite = sprt;
-            int randomBoxIndex = currentLevel.boxes.Count;
-            Rectangle bounds = currentLevel.boxes[rnd.Next(randomBoxIndex)].bounds;
+            Rectangle bounds = currentLevel.boxes[rnd.Next(currentLevel.boxes.Count)].bounds;
             position = new Vector2(
                 MathHelper.Clamp(bounds.X - 5 + rnd.Next(bounds.Width + 10), 0, viewRect.Width - 60),
                 MathHelper.Clamp(bounds.Y - rnd.Next(60) - sprite.Height - 30, 0, viewRect.Height - 60));
@@ -105,8 +103,7 @@ namespace Bibz
         /// Returns true when the crate should be removed, either because it has expired or because
         /// it was collected.
         /// </summary>
-        public
-            bool update(List<Player> p)
+        public bool update(List<Player> p)
         {
             currentLife++;
             if (currentLife > maxLife)

@@ -324,22 +324,22 @@ namespace Bibz
                 {
                     p[indexOfTop].score += 1;
                     p[indexOfTop].velocity.Y = (float)(p[indexOfTop].velocity.Y * .8);
-                    // SpriteCount counts kills since the last death. A medal total is only awarded
+                    // SpreeCount counts kills since the last death. A medal total is only awarded
                     // the moment it reaches exactly 4, so kills 5 and on add nothing more.
-                    p[indexOfTop].meds.SpriteCount += 1;
-                    if (p[indexOfTop].meds.SpriteCount == 4)
+                    p[indexOfTop].meds.SpreeCount += 1;
+                    if (p[indexOfTop].meds.SpreeCount == 4)
                     {
                         p[indexOfTop].meds.totals[0] = p[indexOfTop].meds.totals[0] + 1;
                     }
                     // Each kill extends the multi-kill window by 120 frames. Reaching exactly 2 or
-                    // 3 marks awards totals[1] or totals[2] once each.
+                    // 3 kills awards totals[1] or totals[2] once each.
                     p[indexOfTop].meds.mkTime += 120;
-                    p[indexOfTop].meds.MarkCount += 1;
-                    if (p[indexOfTop].meds.MarkCount == 3)
+                    p[indexOfTop].meds.MultiKillCount += 1;
+                    if (p[indexOfTop].meds.MultiKillCount == 3)
                     {
                         p[indexOfTop].meds.totals[2] = p[indexOfTop].meds.totals[2] + 1;
                     }
-                    else if (p[indexOfTop].meds.MarkCount == 2)
+                    else if (p[indexOfTop].meds.MultiKillCount == 2)
                     {
                         p[indexOfTop].meds.totals[1] = p[indexOfTop].meds.totals[1] + 1;
                     }
@@ -444,8 +444,8 @@ namespace Bibz
         public void die(Options options, List<Player> p, int currentP)
         {
             // Dying ends any kill streak counted for medals.
-            meds.SpriteCount = 0;
-            meds.MarkCount = 0;
+            meds.SpreeCount = 0;
+            meds.MultiKillCount = 0;
             deaths += 1;
             //if zombie game type, then instead zombinify
             if (options.optionData.gameType == Options.gameTypes.Zombie)
@@ -516,7 +516,7 @@ namespace Bibz
         {
             zombie = true;
             team = 3;
-            tint= Microsoft.Xna.Framework.Color.White;
+            tint = Color.White;
         }
         //updates image in sprite strip that is drawn
         public void updateImage(Options options, List<Player> p, int currentP)
@@ -846,25 +846,25 @@ namespace Bibz
                                         float horiz = Math.Abs(position.X - p[i].position.X);
                                         allowHit = true;
                                         //determine direction
-                                        int thing = 0;
-                                        // thing counts how many axes wrap around the screen edge.
+                                        int wrapCount = 0;
+                                        // wrapCount counts how many axes wrap around the screen edge.
                                         // An odd count reverses the chosen direction, so the CPU
                                         // takes the shorter wrapped path.
                                         if (viewportRect.Width - horiz < horiz)
                                         {
                                             horiz = viewportRect.Width - horiz;
-                                            thing++;
+                                            wrapCount++;
                                         }
                                         //get vertical distance between two players
                                         float vert = Math.Abs(position.Y - p[i].position.Y);
                                         // This already makes vert the short-way distance, so the
-                                        // following check can never be true and thing is not
+                                        // following check can never be true and wrapCount is not
                                         // increased for vertical wrapping.
                                         vert = Math.Min(vert, viewportRect.Height - vert);
                                         if (viewportRect.Height - vert < vert)
                                         {
                                             vert = viewportRect.Height - vert;
-                                            thing++;
+                                            wrapCount++;
                                         }
                                         //determine overall distance
                                         if (Math.Sqrt(Math.Pow(horiz, 2) + Math.Pow(vert, 2)) < counter)
@@ -874,18 +874,18 @@ namespace Bibz
                                             {
                                                 //follow just underneath trying to get head
                                                 if (position.X < p[i].position.X)
-                                                    cpuHorizontal = thing % 2;
+                                                    cpuHorizontal = wrapCount % 2;
                                                 else
-                                                    cpuHorizontal = (1 + thing) % 2;
+                                                    cpuHorizontal = (1 + wrapCount) % 2;
                                                 avoidOrAttack = true;
                                                 break;
                                             }
                                             else if (position.Y < p[i].position.Y)
                                             {
                                                 if (position.X < p[i].position.X)
-                                                    cpuHorizontal = (1 + thing) % 2;
+                                                    cpuHorizontal = (1 + wrapCount) % 2;
                                                 else
-                                                    cpuHorizontal = thing % 2;
+                                                    cpuHorizontal = wrapCount % 2;
                                                 //if not jumping allow them to jump on your head
                                                 if (velocity.Y <= gravity)
                                                     allowHit = false;
@@ -909,11 +909,11 @@ namespace Bibz
                             //get horizontal difference between player and race point
                             float horiz = Math.Abs(position.X - racePoint.position.X);
                             //determine direction
-                            int thing = 0;
+                            int wrapCount = 0;
                             if (viewportRect.Width - horiz < horiz)
                             {
                                 horiz = viewportRect.Width - horiz;
-                                thing++;
+                                wrapCount++;
                             }
                             //get vertical distance between player and race point
                             float vert = Math.Abs(position.Y - racePoint.position.Y);
@@ -923,11 +923,11 @@ namespace Bibz
                             {
                                 if (position.X < racePoint.position.X)
                                 {
-                                    cpuHorizontal = (1 + thing) % 2;
+                                    cpuHorizontal = (1 + wrapCount) % 2;
                                 }
                                 else
                                 {
-                                    cpuHorizontal = thing % 2;
+                                    cpuHorizontal = wrapCount % 2;
                                 }
                                 allowHit = true;
                                 // Within 75 pixels horizontally, the CPU jumps if below the point
@@ -1156,7 +1156,7 @@ namespace Bibz
             menu.achievmentStrings[14] = "keep a 50% success rate for Questions,\n3 levels";
             // The ratio is only tested after 10 attempts. That avoids dividing by zero and stops a
             // single lucky answer from qualifying.
-            if (playerData.questionAttempts >= 10 && ((float)playerData.correctQuestions / (float)playerData.questionAttempts) > .5)
+            if (playerData.questionAttempts >= 10 && ((float)playerData.correctQuestions / playerData.questionAttempts) > .5)
             {
                 updateToShow(14);
                 levels[26].unlocked = true;
