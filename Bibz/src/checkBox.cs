@@ -100,7 +100,7 @@ namespace StorageLibraryUI
                         // With a signed-in profile, a str equal to the gamertag is shown in place
                         // of the "Music On" caption. Without a profile, "Music On" is always
                         // shown.
-                        if (!(gamerProfile == null))
+                        if (gamerProfile != null)
                         {
                             if (str == gamerProfile.Gamertag) { spriteBatch.DrawString(font, str, new Vector2(rectMain.X, rectMain.Y - 40), Color.Green); }
                             else
